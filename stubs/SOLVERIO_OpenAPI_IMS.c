@@ -71,10 +71,10 @@ int IMS_Close(void) {
 	return 0;
 }
 
-int IMS_Login(const char *strUserID, const char *strIMSswd) {
+int IMS_Login(const char *strUserID, const char *strPasswd) {
 	USER *p = USER_OF(strUserID);
 	NEED(0);
-	if (!FOUND((char *)p, strUserID) || !FOUND(strIMSswd, p->strPw)) return E_ARG;
+	if (!FOUND((char *)p, strUserID) || !FOUND(strPasswd, p->strPw)) return E_ARG;
 	pUser = p;
 	return put(1, 2, p->strId, p->strTel, "");
 }
@@ -103,21 +103,21 @@ int IMS_AuthTts(const char *strTelNum) {
 	return sendAuth(2, strTelNum);
 }
 
-int IMS_CreateUser(const char *strUserId, const char *strIMSswd, const char *strTelNum, const char *strAuthNo) {
+int IMS_CreateUser(const char *strUserId, const char *strPasswd, const char *strTelNum, const char *strAuthNo) {
 	USER *p = USER_OF(strUserId);
 	NEED(0);
-	if (!p || *p->strId || EMPTY(strIMSswd) || !authOk(strTelNum, strAuthNo)) return E_ARG;
+	if (!p || *p->strId || EMPTY(strPasswd) || !authOk(strTelNum, strAuthNo)) return E_ARG;
 	cp(p->strId, strUserId, 32);
-	cp(p->strPw, strIMSswd, 32);
+	cp(p->strPw, strPasswd, 32);
 	cp(p->strTel, strTelNum, 32);
 	return put(2, 3, strUserId, strTelNum, "");
 }
 
-int IMS_ChgPasswd(const char *strUserId, const char *strIMSswd, const char *strTelNum, const char *strAuthNo) {
+int IMS_ChgPasswd(const char *strUserId, const char *strPasswd, const char *strTelNum, const char *strAuthNo) {
 	USER *p = USER_OF(strUserId);
 	NEED(0);
-	if (!FOUND((char *)p, strUserId) || EMPTY(strIMSswd) || !FOUND(strTelNum, p->strTel) || !authOk(strTelNum, strAuthNo)) return E_ARG;
-	cp(p->strPw, strIMSswd, 32);
+	if (!FOUND((char *)p, strUserId) || EMPTY(strPasswd) || !FOUND(strTelNum, p->strTel) || !authOk(strTelNum, strAuthNo)) return E_ARG;
+	cp(p->strPw, strPasswd, 32);
 	return put(2, 4, strUserId, strTelNum, "");
 }
 

@@ -12,16 +12,16 @@ namespace WelviDor {
 		public static extern int IMS_Close();
 		// 로그인 함수
 		[DllImport("SOLVERIO_OpenAPI_IMS.dll")]
-		public static extern int IMS_Login(string strUserID, string strIMSswd);
+		public static extern int IMS_Login(string strUserID, string strPasswd);
 		// 로그아웃 함수
 		[DllImport("SOLVERIO_OpenAPI_IMS.dll")]
 		public static extern int IMS_Logout();
 		// 사용자 생성 함수
 		[DllImport("SOLVERIO_OpenAPI_IMS.dll")]
-		public static extern int IMS_CreateUser(string strUserId, string strIMSswd, string strTelNum, string strAuthNo);
+		public static extern int IMS_CreateUser(string strUserId, string strPasswd, string strTelNum, string strAuthNo);
 		// 패스워드 변경 함수
 		[DllImport("SOLVERIO_OpenAPI_IMS.dll")]
-		public static extern int IMS_ChgPasswd(string strUserId, string strIMSswd, string strTelNum, string strAuthNo);
+		public static extern int IMS_ChgPasswd(string strUserId, string strPasswd, string strTelNum, string strAuthNo);
 		// 이벤트 조회(큐에서 pop 하는 함수) 함수
 		[DllImport("SOLVERIO_OpenAPI_IMS.dll")]
 		public static extern int IMS_GetEvent(ref _EVTMSG stEvtMsg);
@@ -92,17 +92,17 @@ namespace WelviDor {
 		public int API_Close() {
 			return IMS_Close();
 		}
-		public int API_Login(string strUserID, string strIMSswd) {
-			return IMS_Login(strUserID, strIMSswd);
+		public int API_Login(string strUserID, string strPasswd) {
+			return IMS_Login(strUserID, strPasswd);
 		}
 		public int API_Logout() {
 			return IMS_Logout();
 		}
-		public int API_CreateUser(string strUserId, string strIMSswd, string strTelNum, string strAuthNo) {
-			return IMS_CreateUser(strUserId, strIMSswd, strTelNum, strAuthNo);
+		public int API_CreateUser(string strUserId, string strPasswd, string strTelNum, string strAuthNo) {
+			return IMS_CreateUser(strUserId, strPasswd, strTelNum, strAuthNo);
 		}
-		public int API_ChgPasswd(string strUserId, string strIMSswd, string strTelNum, string strAuthNo) {
-			return IMS_ChgPasswd(strUserId, strIMSswd, strTelNum, strAuthNo);
+		public int API_ChgPasswd(string strUserId, string strPasswd, string strTelNum, string strAuthNo) {
+			return IMS_ChgPasswd(strUserId, strPasswd, strTelNum, strAuthNo);
 		}
 		public int API_GetEvent(ref _EVTMSG stEvtMsg) {
 			return IMS_GetEvent(ref stEvtMsg);

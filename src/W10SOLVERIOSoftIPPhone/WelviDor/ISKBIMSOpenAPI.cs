@@ -6,10 +6,10 @@ namespace WelviDor {
 	public interface ISKBIMSOpenAPI {
 		int API_Init(string strAppKey);
 		int API_Close();
-		int API_Login(string strUserID, string strIMSswd);
+		int API_Login(string strUserID, string strPasswd);
 		int API_Logout();
-		int API_CreateUser(string strUserId, string strIMSswd, string strTelNum, string strAuthNo);
-		int API_ChgPasswd(string strUserId, string strIMSswd, string strTelNum, string strAuthNo);
+		int API_CreateUser(string strUserId, string strPasswd, string strTelNum, string strAuthNo);
+		int API_ChgPasswd(string strUserId, string strPasswd, string strTelNum, string strAuthNo);
 		int API_GetEvent(ref _EVTMSG stEvtMsg);
 		int API_GetRest(ref _STREST stRest);
 		int API_SetRest(int nFlag);
